@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Camera that eases to a point behind and above Target and looks at it. Nothing happens without a
-/// target.
+/// Camera that eases to a point behind and above Target and looks at it, keeping its own roll so that
+/// CameraRotator's wobble shows. Nothing happens without a target.
 /// </summary>
 public class SmoothFollow : MonoBehaviour {
 	public Transform Target;
@@ -16,6 +16,8 @@ public class SmoothFollow : MonoBehaviour {
 		
 		Vector3 wantedPosition = Target.position - Target.forward * distance + Vector3.up * height;
 		transform.position = Vector3.Lerp(transform.position, wantedPosition, damping * Time.deltaTime);
+		float roll = transform.eulerAngles.z;
 		transform.LookAt(Target);
+		transform.Rotate(Vector3.forward, roll);
 	}
 }

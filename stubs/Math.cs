@@ -114,7 +114,7 @@ namespace UnityEngine
 		static float Wrap(float angle)
 		{
 			angle %= 360;
-			return angle < 0 ? angle + 360 : angle;
+			return angle < 0 ? angle + 360 : angle + 0f;
 		}
 
 		public static Quaternion operator *(Quaternion a, Quaternion b)
