@@ -25,7 +25,8 @@ static class Game
 		return Run(null, commands);
 	}
 
-	static string Run(Action first, string[] commands)
+	/// <summary>What first and the commands print.</summary>
+	public static string Run(Action first, params string[] commands)
 	{
 		TextWriter console = Console.Out;
 		StringWriter output = new StringWriter();

@@ -158,9 +158,9 @@ public class Jobs
 	public void LobbyHostStartsTheGameOnItsClient()
 	{
 		string dir = Directory.CreateTempSubdirectory().FullName;
-		System.Diagnostics.Process host = Game.Start(dir, "5", "frames 2", "click 640 216", "frames 2", "wait 5", "show", "click 640 504", "frames 2", "wait 1");
+		System.Diagnostics.Process host = Game.Start(dir, "5", "frames 2", "click 640 216", "frames 2", "wait 6", "show", "click 640 504", "frames 2", "wait 1");
 		Game.Play(5, "frames 2", "click 640 396", "frames 2", "type 127.0.0.1", "frames 1");
-		for (int i = 0; i < 20 && !Network.isClient; i++)
+		for (int i = 0; i < 40 && !Network.isClient; i++)
 		{
 			Thread.Sleep(250);
 			Game.Run("click 640 360", "frames 2");

@@ -132,12 +132,7 @@ public class Rules
 
 	static string CallPlay(string name)
 	{
-		System.IO.TextWriter console = System.Console.Out;
-		System.IO.StringWriter output = new System.IO.StringWriter();
-		System.Console.SetOut(output);
-		SoundPlayer.PlaySound(name);
-		System.Console.SetOut(console);
-		return output.ToString();
+		return Game.Run(() => SoundPlayer.PlaySound(name));
 	}
 
 	[Fact]
