@@ -203,8 +203,9 @@ public static class Scenes
 	static void CarSelect()
 	{
 		SwipeControl swipe = Add<SwipeControl>("SwipeControl");
-		At(new GameObject("Main Camera"), 0, 5, -10).AddComponent<Camera>();
-		GameObject.Find("Main Camera").AddComponent<SmoothFollow>();
+		GameObject camera = At(new GameObject("Main Camera"), 0, 5, -10);
+		camera.AddComponent<Camera>();
+		camera.AddComponent<SmoothFollow>();
 		CarSelection selection = Add<CarSelection>("CarSelection");
 		selection.swipeControl = swipe;
 		selection.cars = new Transform[] { At(new GameObject("Car A"), -5, 0, 0).transform, At(new GameObject("Car B"), 5, 0, 0).transform };

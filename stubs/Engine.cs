@@ -65,6 +65,7 @@ namespace UnityEngine
 			foreach (GameObject go in objects.ToArray())
 				if (!go.transform.root.gameObject.kept)
 					Remove(go);
+			behaviours.RemoveAll(b => b.destroyed);
 			Application.loadedLevel = index;
 			Console.WriteLine("scene " + index + " " + Scenes[index].Key);
 			building = true;
@@ -106,7 +107,10 @@ namespace UnityEngine
 			Broadcast("Update");
 			foreach (KeyValuePair<MonoBehaviour, IEnumerator> r in routines.ToArray())
 				if (!Alive(r.Key))
+				{
 					routines.Remove(r);
+					resumeAt.Remove(r.Value);
+				}
 				else if (Time.time >= resumeAt[r.Value])
 					Step(r.Key, r.Value);
 			Broadcast("LateUpdate");
@@ -127,6 +131,7 @@ namespace UnityEngine
 				}
 			}
 			destroyQueue.Clear();
+			behaviours.RemoveAll(b => b.destroyed);
 			if (pendingLevel >= 0)
 			{
 				int index = pendingLevel;
@@ -144,7 +149,6 @@ namespace UnityEngine
 				c.destroyed = true;
 			go.transform.parent = null;
 			objects.Remove(go);
-			behaviours.RemoveAll(b => b.gameObject == null);
 		}
 
 		static bool Alive(MonoBehaviour b)
@@ -224,6 +228,7 @@ namespace UnityEngine
 			if (!routine.MoveNext())
 			{
 				routines.RemoveAll(r => r.Value == routine);
+				resumeAt.Remove(routine);
 				return;
 			}
 			WaitForSeconds wait = routine.Current as WaitForSeconds;
