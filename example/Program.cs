@@ -84,7 +84,7 @@ public static class Program
 					Find(w[1]).SendMessage("OnCollisionEnter", new Collision(Find(w[2]).GetComponent<Collider>(), Find(w[2]).transform.position));
 					break;
 				case "add":
-					Type type = new[] { typeof(CarPlayer), typeof(GameObject) }.Select(t => t.Assembly.GetType(w[2])).FirstOrDefault(t => t != null);
+					Type type = new[] { typeof(CarPlayer), typeof(GameObject) }.Select(t => t.Assembly.GetType(w[2])).FirstOrDefault(t => t != null && typeof(Component).IsAssignableFrom(t));
 					if (type == null)
 						throw new ArgumentException("no component " + w[2]);
 					new GameObject(w[1]).AddComponent(type);

@@ -16,6 +16,7 @@ public static class Scenes
 		Engine.Scenes.Add(Scene("Lobby", Lobby));
 		Engine.Scenes.Add(Scene("Level", () => Race(true)));
 		Engine.Scenes.Add(Scene("Controls", Controls));
+		Engine.Scenes.Add(Scene("Orbit", Orbit));
 	}
 
 	static System.Collections.Generic.KeyValuePair<string, Action> Scene(string name, Action build)
@@ -252,15 +253,7 @@ public static class Scenes
 		DeltaView delta = Add<DeltaView>("DeltaView");
 		delta.state = Control.State.World;
 		delta.sense = 1;
-		OrbitView orbit = At(new GameObject("OrbitCamera"), 0, 0, -10).AddComponent<OrbitView>();
-		orbit.state = Control.State.World;
-		orbit.priority = Control.Priority.Middle;
-		orbit.target = new GameObject("OrbitTarget").transform;
-		orbit.xSpeed = 250;
-		orbit.ySpeed = 120;
-		orbit.yMinLimit = -20;
-		orbit.yMaxLimit = 80;
-		touch.Controls = new Control[] { joystick, delta, orbit, Add<ControlExample>("ControlExample") };
+		touch.Controls = new Control[] { joystick, delta, Add<ControlExample>("ControlExample") };
 
 		Add<InterfaceChildExample>("InterfaceChildExample");
 		Rotate gauge = Add<Rotate>("Rotate");
@@ -283,5 +276,19 @@ public static class Scenes
 		BackTextMaker shadowed = Text("BackText", "Shadow", 0.5f, 0.8f).gameObject.AddComponent<BackTextMaker>();
 		At(new GameObject("Shadow"), 0.5f, 0.8f, 0, shadowed.transform).AddComponent<GUIText>();
 		Element("Background", 0.5f, 0.5f, 0, 0, 0).gameObject.AddComponent<backgroundResizer>();
+	}
+
+	/// <summary>OrbitView on its own: beside DeltaView, a second full-screen view would take all its touches.</summary>
+	static void Orbit()
+	{
+		OrbitView orbit = At(new GameObject("OrbitCamera"), 0, 0, -10).AddComponent<OrbitView>();
+		orbit.state = Control.State.World;
+		orbit.priority = Control.Priority.Middle;
+		orbit.target = new GameObject("OrbitTarget").transform;
+		orbit.xSpeed = 250;
+		orbit.ySpeed = 120;
+		orbit.yMinLimit = -20;
+		orbit.yMaxLimit = 80;
+		Add<TouchController>("TouchController").Controls = new Control[] { orbit };
 	}
 }

@@ -50,6 +50,15 @@ public class CarPlayer : MonoBehaviour {
 	}
 	
 	/// <summary>
+	/// A crash wobbles the main camera, with a vibration.
+	/// </summary>
+	void OnCollisionEnter(Collision col) {
+		CameraRotator rotator = Camera.main.GetComponent<CameraRotator>();
+		if(rotator)
+			rotator.Rotate();
+	}
+	
+	/// <summary>
 	/// Puts the car on the last checkpoint it passed, or at its start before any, stopped.
 	/// </summary>
 	public void ReturnToCheckPoint() {

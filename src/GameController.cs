@@ -17,6 +17,8 @@ public class GameController : MonoBehaviour {
 	
 	void Awake () {
 		Instance = this;
+		// The menus set a paused time scale before loading a scene, so the race starts at normal speed.
+		Time.timeScale = 1;
 		
 		// A car picked in the garage, else in the car selection, takes the scene car's place.
 		GameObject selected = Garage.SelectedCar != null ? Garage.SelectedCar : CarSelection.SelectedCar;

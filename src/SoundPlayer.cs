@@ -100,7 +100,7 @@ public class SoundPlayer : MonoBehaviour
 				{
 					name = GetRandomSound(name);
 				}
-				AudioSource.PlayClipAtPoint(sounds[name], Vector3.zero);
+				AudioSource.PlayClipAtPoint(sounds[name], point);
 				
 			}
 			catch

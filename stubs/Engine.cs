@@ -59,7 +59,7 @@ namespace UnityEngine
 			return go;
 		}
 
-		/// <summary>Swaps the scene at once: each object not kept is destroyed and the scene's builder runs.</summary>
+		/// <summary>Swaps the scene at once: each object not kept is destroyed, the recorded GUI calls are cleared and the scene's builder runs.</summary>
 		public static void LoadLevel(int index)
 		{
 			foreach (GameObject go in objects.ToArray())
@@ -67,6 +67,7 @@ namespace UnityEngine
 					Remove(go);
 			behaviours.RemoveAll(b => b.destroyed);
 			Application.loadedLevel = index;
+			GUI.calls.Clear();
 			Console.WriteLine("scene " + index + " " + Scenes[index].Key);
 			building = true;
 			try
@@ -318,7 +319,8 @@ namespace UnityEngine
 		public static Touch[] touches { get { return Engine.touches.ToArray(); } }
 		public static int touchCount { get { return Engine.touches.Count; } }
 		public static bool multiTouchEnabled { get; set; }
-		public static Vector3 mousePosition { get { return Engine.mousePosition; } }
+		/// <summary>While a touch is down, the first touch's position, as the engine simulates the mouse from touches.</summary>
+		public static Vector3 mousePosition { get { return Engine.touches.Count > 0 ? (Vector3)Engine.touches[0].position : Engine.mousePosition; } }
 
 		public static float GetAxis(string name)
 		{

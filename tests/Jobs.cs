@@ -97,8 +97,10 @@ public class Jobs
 		Assert.Equal(1, Time.timeScale);
 		Assert.False(menu.Resume.activeInHierarchy || menu.GoText.activeInHierarchy);
 		Assert.Contains("speedArrow rotated", Game.Run("show"));
-		Game.Run("click 50 30", "frames 1");
+		Game.Run("click 1200 30", "frames 1", "click 50 30", "frames 1");
 		Assert.Equal(0, Application.loadedLevel);
+		Game.Run("click 640 650", "frames 51");
+		Assert.True(Game.Get<CarPlayer>("Car").RelativeSpeed > 3);
 	}
 
 	[Fact]
@@ -113,7 +115,7 @@ public class Jobs
 		Game.Run("frames 1", "trigger Finish \"Bot 2\"", "trigger Finish \"Bot 2\"", "frames 2");
 		Assert.False(MyGameMenu.IsPlayerWin);
 		ShowsArt("Lost", "Win");
-		Game.Run("click 384 576", "frames 1");
+		Game.Run("touch 0 Began 384 144", "frames 1");
 		Assert.Equal(0, Application.loadedLevel);
 	}
 
@@ -178,15 +180,16 @@ public class Jobs
 	public void TouchControllerGivesEachTouchToItsControl()
 	{
 		Game.Play(7, "frames 1", "touch 0 Began 220 200", "touch 1 Began 950 150", "touch 2 Began 400 400", "frames 1",
-			"touch 0 Moved 220 200", "touch 1 Stationary 950 150", "touch 2 Moved 410 400 10 0", "frames 1");
+			"touch 0 Moved 220 200", "touch 1 Stationary 950 150", "touch 2 Moved 410 390 10 -10", "frames 1");
 		Vector2 joystick = Game.Get<JoystickControl>("JoystickControl").joyPosition;
 		Assert.Equal(0.389f, joystick.x, 3);
 		Assert.Equal(0.278f, joystick.y, 3);
 		Assert.True(Game.Get<RepeatButtonControl>("RepeatButtonControl").isPressed);
-		Assert.Equal(50, GameObject.Find("OrbitCamera").transform.eulerAngles.y, 1);
-		Assert.False(Game.Get<DeltaView>("DeltaView").hasTouches);
+		Assert.Equal(new Vector2(10, 10), Game.Get<DeltaView>("DeltaView").delta);
 		Game.Run("touch 1 Ended 950 150", "frames 1", "frames 1");
 		Assert.False(Game.Get<RepeatButtonControl>("RepeatButtonControl").isPressed);
+		Game.Play(8, "frames 1", "touch 0 Began 400 400", "frames 1", "touch 0 Moved 410 400 10 0", "frames 1");
+		Assert.Equal(50, GameObject.Find("OrbitCamera").transform.eulerAngles.y, 1);
 	}
 
 	[Fact]
@@ -201,7 +204,7 @@ public class Jobs
 	[Fact]
 	public void CameraRotatorWobblesOnceAndStops()
 	{
-		string output = Game.Play(2, "frames 2", "send \"Main Camera\" Rotate");
+		string output = Game.Play(2, "frames 2", "collide Car \"Bot 1\"");
 		Transform camera = GameObject.Find("Main Camera").transform;
 		float least = 0, most = 0;
 		for (int i = 0; i < 1000; i++)

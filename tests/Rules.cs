@@ -42,7 +42,7 @@ public class Rules
 		probe.ControlRect = new Rect(100, 100, 200, 100);
 		Game.Run("frames 1", "touch 3 Began 1100 100", "touch 4 Began 150 595", "frames 1");
 		Assert.True(button.hasTouches);
-		Assert.False(Game.Get<OrbitView>("OrbitCamera").hasTouches);
+		Assert.False(Game.Get<DeltaView>("DeltaView").hasTouches);
 		Assert.Equal(new Vector2(0.25f, 0.25f), probe.Relative);
 		Game.Run("touch 3 Canceled 1100 100", "touch 4 Moved 450 545", "frames 1");
 		Assert.False(button.hasTouches);
@@ -68,7 +68,7 @@ public class Rules
 	[Fact]
 	public void OrbitViewWrapsAnAngleBeforeClampingIt()
 	{
-		Game.Play(7);
+		Game.Play(8);
 		Transform camera = GameObject.Find("OrbitCamera").transform;
 		camera.eulerAngles = new Vector3(350, 0, 0);
 		Game.Run("frames 1");
@@ -117,8 +117,8 @@ public class Rules
 	public void SoundsArePickedByFragmentAndAForcedSoundMutesTheMusicUntilItHasPlayed()
 	{
 		Game.Play(6, "frames 1");
-		Assert.Contains("PlayClipAtPoint click", CallPlay("cli"));
-		Assert.Contains("No sound founded", CallPlay("engine"));
+		Assert.Contains("PlayClipAtPoint click at (5.0, 0.0, 0.0)", Game.Run(() => SoundPlayer.PlaySound("cli", new Vector3(5, 0, 0))));
+		Assert.Contains("No sound founded", Game.Run(() => SoundPlayer.PlaySound("engine")));
 		AudioSource music = MusicPlayer.Instance.GetComponent<AudioSource>();
 		Time.timeScale = 0;
 		SoundPlayer.PlaySound("click", true);
@@ -128,11 +128,6 @@ public class Rules
 		Game.Run("frames 10");
 		Assert.False(music.mute);
 		Assert.Equal(0, Time.timeScale);
-	}
-
-	static string CallPlay(string name)
-	{
-		return Game.Run(() => SoundPlayer.PlaySound(name));
 	}
 
 	[Fact]
