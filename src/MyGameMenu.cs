@@ -91,6 +91,7 @@ public class MyGameMenu : MonoBehaviour {
 			
 			// Because of the else-if, at most one of home or pause acts per pass.
 			if (GUI.Button(backRect, Home.guiTexture.texture, buttonStyle)){
+				Time.timeScale = 1;
 				Resources.UnloadUnusedAssets();
 				Application.LoadLevel(0);
 			}
@@ -121,8 +122,8 @@ public class MyGameMenu : MonoBehaviour {
 			
 		
 			// A zero divisor below can make throttle NaN, and NaN passes through Clamp unchanged.
-			if(float.IsNaN(currentValue))
-				currentValue = 0;
+			if(float.IsNaN(throttle))
+				throttle = 0;
 			// The needle eases toward throttle. With current 0.2, throttle 1 and dt 0.02, it
 			// becomes 0.216. Throttle is computed afterwards, so the needle trails by one frame.
 			currentValue = Mathf.Clamp(currentValue + (throttle - currentValue)*Time.deltaTime, 0, 1);

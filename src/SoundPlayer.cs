@@ -65,6 +65,7 @@ public class SoundPlayer : MonoBehaviour
 				// method returns true only when playback actually starts.
 				soundsLooped.Add(name, this.gameObject.AddComponent<AudioSource>());
 				soundsLooped[name].clip = sounds[name];
+				soundsLooped[name].loop = true;
 				soundsLooped[name].Play();
 				return true;
 			}
@@ -85,13 +86,6 @@ public class SoundPlayer : MonoBehaviour
 	{
 		if (Enabled)
 		{
-			if (forced)
-			{
-				Time.timeScale = 1;
-				muteMusicMode = true;
-				muteMusic = sounds[name].length;
-				MusicPlayer.Instance.GetComponent<AudioSource>().mute = true;
-			}
 			try
 			{
 				// A name that is not a clip key is treated as a fragment. For example, "crash" can
@@ -99,6 +93,13 @@ public class SoundPlayer : MonoBehaviour
 				if (!sounds.ContainsKey(name))
 				{
 					name = GetRandomSound(name);
+				}
+				if (forced)
+				{
+					Time.timeScale = 1;
+					muteMusicMode = true;
+					muteMusic = sounds[name].length;
+					MusicPlayer.Instance.GetComponent<AudioSource>().mute = true;
 				}
 				AudioSource.PlayClipAtPoint(sounds[name], point);
 				

@@ -137,7 +137,10 @@ public class UserInterface : ParentInterface
 		Time.timeScale = PauseTimeScale;
 		
 		if (GUI.Button(centerLeftButton, MenuButton, defaultStyle))
+		{
+			Time.timeScale = 1;
 			Application.LoadLevel(0);
+		}
 		if (GUI.Button(centerButton, RestartButton, defaultStyle))
 			Application.LoadLevel(Application.loadedLevel);
 		if (GUI.Button(centerRightButton, PlayButton, defaultStyle))

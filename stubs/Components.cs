@@ -32,9 +32,10 @@ namespace UnityEngine
 
 		public AudioClip clip;
 		public bool mute;
+		public bool loop;
 
-		/// <summary>True until the clip's length has passed since Play.</summary>
-		public bool isPlaying { get { return clip != null && Engine.realTime < playedAt + clip.length; } }
+		/// <summary>True after Play until the clip's length has passed, or for good when looped.</summary>
+		public bool isPlaying { get { return clip != null && Engine.realTime < playedAt + (loop ? float.PositiveInfinity : clip.length); } }
 
 		public void Play()
 		{

@@ -99,6 +99,7 @@ public class Jobs
 		Assert.Contains("speedArrow rotated", Game.Run("show"));
 		Game.Run("click 1200 30", "frames 1", "click 50 30", "frames 1");
 		Assert.Equal(0, Application.loadedLevel);
+		Assert.Equal(1, Time.timeScale);
 		Game.Run("click 640 650", "frames 51");
 		Assert.True(Game.Get<CarPlayer>("Car").RelativeSpeed > 3);
 	}
@@ -154,6 +155,9 @@ public class Jobs
 		Assert.Contains("Game Over!", Game.Run("show"));
 		Game.Run("click 640 360", "frames 1");
 		Assert.Equal(6, Application.loadedLevel);
+		Game.Run("frames 1", "key Escape", "frames 1", "click 527 360", "frames 1");
+		Assert.Equal(0, Application.loadedLevel);
+		Assert.Equal(1, Time.timeScale);
 	}
 
 	[Fact]
@@ -198,7 +202,7 @@ public class Jobs
 		Assert.Contains("AudioSource MusicPlayer plays track1", Game.Play(6, "frames 1"));
 		Assert.Contains("AudioSource SoundPlayer plays click", Game.Run("send SoundPlayer PlayLoopSound click"));
 		Assert.DoesNotContain("plays", Game.Run("send SoundPlayer PlayLoopSound click", "frames 20", "send SoundPlayer PlayLoopSound click"));
-		Assert.Contains("plays click", Game.Run("frames 10", "send SoundPlayer PlayLoopSound click"));
+		Assert.DoesNotContain("plays", Game.Run("frames 100", "send SoundPlayer PlayLoopSound click"));
 	}
 
 	[Fact]

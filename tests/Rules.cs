@@ -121,7 +121,7 @@ public class Rules
 		Assert.Contains("No sound founded", Game.Run(() => SoundPlayer.PlaySound("engine")));
 		AudioSource music = MusicPlayer.Instance.GetComponent<AudioSource>();
 		Time.timeScale = 0;
-		SoundPlayer.PlaySound("click", true);
+		SoundPlayer.PlaySound("cli", true);
 		Assert.True(music.mute);
 		Game.Run("frames 20");
 		Assert.True(music.mute);
