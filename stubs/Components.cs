@@ -35,7 +35,7 @@ namespace UnityEngine
 		public bool loop;
 
 		/// <summary>True after Play until the clip's length has passed, or for good when looped.</summary>
-		public bool isPlaying { get { return clip != null && Engine.realTime < playedAt + (loop ? float.PositiveInfinity : clip.length); } }
+		public bool isPlaying { get { return clip != null && (loop ? playedAt > float.NegativeInfinity : Engine.realTime < playedAt + clip.length); } }
 
 		public void Play()
 		{
