@@ -41,8 +41,8 @@ public class MyGameMenu : MonoBehaviour {
 	public static bool IsPlayerWin = false;
 
 	
-	private IEnumerator PrintGo(float Timee){
-		yield return new WaitForSeconds(Timee);
+	private IEnumerator PrintGo(float seconds){
+		yield return new WaitForSeconds(seconds);
 		GoText.SetActive(false);
 		
 	}
@@ -134,20 +134,19 @@ public class MyGameMenu : MonoBehaviour {
 			if(currentValue >= 0 && currentValue <= 1)
 			{
 	        
-	            Matrix4x4 matrixBackup3 = GUI.matrix; 
-	            float angle3 = (maxAngle-minAngle) * currentValue + minAngle;
-	        	GUIUtility.RotateAroundPivot(angle3, speedArrowRotCenter);
+	            Matrix4x4 matrixBackup = GUI.matrix; 
+	            float angle = (maxAngle-minAngle) * currentValue + minAngle;
+	        	GUIUtility.RotateAroundPivot(angle, speedArrowRotCenter);
 	            GUI.DrawTexture(speedArrowRect, speedArrowTexture, ScaleMode.StretchToFill);
-	            GUI.matrix = matrixBackup3; 
+	            GUI.matrix = matrixBackup; 
 	        }
 			else if(currentValue == -1)
 	        {
 	            
-	            Matrix4x4 matrixBackup3 = GUI.matrix; 
-	            float angle3 = 0;
-	        	GUIUtility.RotateAroundPivot(angle3, speedArrowRotCenter);
+	            Matrix4x4 matrixBackup = GUI.matrix; 
+	        	GUIUtility.RotateAroundPivot(0, speedArrowRotCenter);
 	            GUI.DrawTexture(speedArrowRect, speedArrowTexture, ScaleMode.StretchToFill);
-	            GUI.matrix = matrixBackup3; 
+	            GUI.matrix = matrixBackup; 
 	        }
 		}
 	}

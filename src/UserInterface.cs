@@ -123,8 +123,8 @@ public class UserInterface : ParentInterface
 	{
 		// "completed" holds the highest level won. A missing key reads as 0, so the first win is
 		// saved, and the value is never lowered.
-		int prgr = PlayerPrefs.GetInt("completed");
-		if(prgr < LevelNumber)
+		int progress = PlayerPrefs.GetInt("completed");
+		if(progress < LevelNumber)
 		{
 			PlayerPrefs.SetInt("completed", LevelNumber);
 			PlayerPrefs.Save();
