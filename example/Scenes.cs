@@ -191,11 +191,11 @@ public static class Scenes
 		camera.AddComponent<GUILayer>();
 		WinOrLostScript result = Add<WinOrLostScript>("WinOrLostScript");
 		result.Cameraa = camera;
-		result.WinBG = Element("WinBG", 0.5f, 0.5f, 1280, 720, 0).gameObject;
+		result.WinBG = Element("WinBG", 0.5f, 0.5f, Screen.width, Screen.height, 0).gameObject;
 		result.WinObject = new GameObject("WinObject");
 		Element("WinHome", 0.3f, 0.2f, 200, 100, 1, result.WinObject.transform);
 		Element("WinRetry", 0.7f, 0.2f, 200, 100, 1, result.WinObject.transform);
-		result.LostBG = Element("LostBG", 0.5f, 0.5f, 1280, 720, 0).gameObject;
+		result.LostBG = Element("LostBG", 0.5f, 0.5f, Screen.width, Screen.height, 0).gameObject;
 		result.LostObject = new GameObject("LostObject");
 		Element("LostHome", 0.3f, 0.2f, 200, 100, 1, result.LostObject.transform);
 		Element("LostRetry", 0.7f, 0.2f, 200, 100, 1, result.LostObject.transform);

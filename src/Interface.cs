@@ -77,8 +77,7 @@ public class Interface {
 	 */
 	private static bool GetBannerFromFile() {
 		try {
-			string path = "banner";
-			TextAsset res = Resources.Load(path) as TextAsset;
+			TextAsset res = Resources.Load("banner") as TextAsset;
 			// A missing file or text that is not a bool throws, and then the banner stays off.
 			return bool.Parse(res.text);
 		}catch {
@@ -89,8 +88,7 @@ public class Interface {
 	
 	private static void SetBundleFromFile() {
 		try {
-			string path = "bundle";
-			TextAsset res = Resources.Load(path) as TextAsset;
+			TextAsset res = Resources.Load("bundle") as TextAsset;
 			BundleID = res.text;
 		}catch {
 			Debug.Log("Can't read bundle id!");

@@ -24,8 +24,7 @@ public class SoundPlayer : MonoBehaviour
 
 	void LoadSounds()
 	{
-		var s = Resources.LoadAll("Sounds");
-		foreach (var clip in s)
+		foreach (var clip in Resources.LoadAll("Sounds"))
 		{
 			AudioClip c = clip as AudioClip;
 			// Two clips with the same name make Add throw here.

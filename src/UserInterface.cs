@@ -34,7 +34,7 @@ public class UserInterface : ParentInterface
 			MusicPlayer.Instance.PlayRandomTrack();
 		}
 		// Keeps the screen awake for the whole race.
-		Screen.sleepTimeout = (int)SleepTimeout.NeverSleep;
+		Screen.sleepTimeout = SleepTimeout.NeverSleep;
 		
 		// The menus below set a paused time scale before loading a scene, so a freshly loaded
 		// scene is reset to normal speed.

@@ -19,14 +19,12 @@ public class WheelWithHand : MonoBehaviour {
 		//иначе влево
 		if(cp.steer > 0.0f) {
 			// The steer value picks the frame: steer 0.5 on a 2 s clip shows the frame at 1 s.
-			float time = cp.steer * right.length;
-			anim[right.name].time = time;
+			anim[right.name].time = cp.steer * right.length;
 			// Speed 0 holds that frame, so the wheel pose tracks steer each frame.
 			anim[right.name].speed = 0;
 			anim.Play(right.name);
 		}else {
-			float time = Mathf.Abs(cp.steer) * left.length;
-			anim[left.name].time = time;
+			anim[left.name].time = Mathf.Abs(cp.steer) * left.length;
 			anim[left.name].speed = 0;
 			anim.Play(left.name);
 		}
