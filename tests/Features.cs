@@ -4,8 +4,8 @@ using System.Threading;
 using UnityEngine;
 using Xunit;
 
-/// <summary>One test a job, each played through the example's scenes and typed commands.</summary>
-public class Jobs
+/// <summary>One test a feature, each played through the example's scenes and typed commands.</summary>
+public class Features
 {
 	[Fact]
 	public void MenuPlayOpensTheRace()
